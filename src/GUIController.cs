@@ -457,6 +457,8 @@ public class GUIController : SingletonBehaviour<GUIController> {
     {
         levelsToUnlock.text = (level).ToString();
         rewardValue = level - 1;
+        panelUnlockLevel.SetActive(true);
+        backAction = CloseUnlockLevel;
     }
 
     public void CloseUnlockLevel()
@@ -700,10 +702,12 @@ public class GUIController : SingletonBehaviour<GUIController> {
 
     public void ShowMoreGames()
     {
+        panelMoreGames.SetActive(true);
     }
 
     public void CloseMoreGames()
     {
+        panelMoreGames.SetActive(false);
     }
 
 
@@ -960,6 +964,7 @@ public class GUIController : SingletonBehaviour<GUIController> {
     private void OnEnable()
     {
         Debug.Log("OnEnable");
+        AdsManager.OnAdCredited += RVAdCredited;
        
     }
 
@@ -972,7 +977,7 @@ public class GUIController : SingletonBehaviour<GUIController> {
 
     private void OnDisable()
     {
-        
+        AdsManager.OnAdCredited -= RVAdCredited;
     }
 
     
@@ -1025,6 +1030,7 @@ public class GUIController : SingletonBehaviour<GUIController> {
     public void PlayVideo()
     {
         StopCountClock();
+        SingletonBehaviour<AdsManager>.instance.ShowAd(AdsManager.AdPlacement.RewardProtection);
     }
 
 
