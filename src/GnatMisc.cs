@@ -9,18 +9,17 @@ public static class GnatMisc
 {
 	public static System.Random random = new System.Random();
 	/// <summary>
-	/// Re-rolls with the shared random, not rand. With maxValue 1 and excluding 0 the loop cannot
-	/// end.
+	/// Re-rolls with rand. With maxValue 1 and excluding 0 the loop cannot end.
 	/// </summary>
 	public static int NextExcluding(this System.Random rand, int maxValue, int excluding)
 	{
-		int ret = random.Next(maxValue);
-		while (ret == excluding) ret = random.Next(maxValue); return ret;
+		int ret = rand.Next(maxValue);
+		while (ret == excluding) ret = rand.Next(maxValue); return ret;
 	}
 	
 	public static int NextExcluding(this System.Random rand, int maxValue, IEnumerable<int> excluding)
 	{
-		int ret = random.Next(maxValue - excluding.Count());
+		int ret = rand.Next(maxValue - excluding.Count());
 		while (excluding.Contains(ret)) ret++; return ret;
 	}
 	
@@ -29,11 +28,10 @@ public static class GnatMisc
 		T[] retArray = sequence.ToArray();
 		
 		
-		// The swap partner is always after i, so with two or more items every element ends up in a
-		// new position.
+		// The swap partner is drawn from i on, so any order can come out, the first one too.
 		for (int i = 0; i < retArray.Length - 1; i += 1)
 		{
-			int swapIndex = random.Next(i + 1, retArray.Length);
+			int swapIndex = random.Next(i, retArray.Length);
 			T temp = retArray[i];
 			retArray[i] = retArray[swapIndex];
 			retArray[swapIndex] = temp;
