@@ -47,6 +47,7 @@ namespace UnityEngine
                 for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (var field in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                         if (field.GetValue(c) is Object value && map.ContainsKey(value)) field.SetValue(c, map[value]);
+            copy.name += "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             if (copy.activeSelf) Engine.Activate(copy, true);
