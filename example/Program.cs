@@ -40,6 +40,10 @@ public static class Program
 
     static BaseVehicle vehicle { get { return SingletonBehaviour<VehicleManager>.instance.currentVehicle; } }
 
+    static Collider forks { get { return vehicle.GetComponent<CarControl>().lifter.GetComponent<Collider>(); } }
+
+    static Collider collector { get { return GameObject.FindGameObjectWithTag("CrateCollector").GetComponent<Collider>(); } }
+
     public static void Do(string command)
     {
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -48,8 +52,6 @@ public static class Program
             return;
         }
         string argument = words.Length > 1 ? words[1] : null;
-        Collider forks = vehicle == null || vehicle.GetComponent<CarControl>() == null ? null : vehicle.GetComponent<CarControl>().lifter.GetComponent<Collider>();
-        Collider collector = GameObject.FindGameObjectWithTag("CrateCollector").GetComponent<Collider>();
         switch (words[0])
         {
             case "click":
