@@ -20,7 +20,7 @@ public static class GnatMisc
 	public static int NextExcluding(this System.Random rand, int maxValue, IEnumerable<int> excluding)
 	{
 		int ret = rand.Next(maxValue - excluding.Count());
-		while (excluding.Contains(ret)) ret++; return ret;
+		foreach (int skipped in excluding.OrderBy(e => e)) if (skipped <= ret) ret++; return ret;
 	}
 	
 	public static IEnumerable<T> RandomPermutation<T>(IEnumerable<T> sequence)

@@ -11,8 +11,9 @@ public class GnatMiscTests
         GnatMisc.random = new System.Random(1);
         Assert.Equal(new System.Random(7).Next(10), new System.Random(7).NextExcluding(10, 99));
         int first = new System.Random(7).Next(8);
-        Assert.Equal(first < 2 ? 2 : first, new System.Random(7).NextExcluding(10, new[] { 0, 1 }));
+        Assert.Equal(first + 2, new System.Random(7).NextExcluding(10, new[] { 1, 0 }));
         var rand = new System.Random(3);
+        Assert.Equal(new[] { 1, 2, 3, 4 }, Enumerable.Range(0, 200).Select(_ => rand.NextExcluding(5, new[] { 0 })).Distinct().OrderBy(i => i));
         Assert.All(Enumerable.Range(0, 50), _ => Assert.NotEqual(2, rand.NextExcluding(3, 2)));
     }
 
