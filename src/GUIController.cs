@@ -74,6 +74,7 @@ public class GUIController : SingletonBehaviour<GUIController> {
 
     delegate void VoidDelegate();
     VoidDelegate backAction;
+    VoidDelegate shopBackAction, settingsBackAction;
 
 	bool adForContinue = false;
 
@@ -288,16 +289,17 @@ public class GUIController : SingletonBehaviour<GUIController> {
         DisableAll();
         panelShop.SetActive(true);
         AnimatePanel(panelShop);
-        // currentMenu is left as it is, so LeaveShop can bring back the screen that was open
-        // before the shop.
+        // currentMenu and its back action are kept, so LeaveShop can bring back the screen that
+        // was open before the shop.
+        shopBackAction = backAction;
         backAction = LeaveShop;
     }
     public void LeaveShop()
     {
         panelShop.SetActive(false);
-        // Reactivates currentMenu without calling DisableAll and leaves backAction set to
-        // LeaveShop.
+        // Reactivates currentMenu without calling DisableAll.
         currentMenu.SetActive(true);
+        backAction = shopBackAction;
 
     }
 
@@ -305,6 +307,7 @@ public class GUIController : SingletonBehaviour<GUIController> {
         DisableAll();
         panelSettings.SetActive(true);
         AnimatePanel(panelSettings);
+        settingsBackAction = backAction;
         backAction = LeaveSettings;
     }
 
@@ -312,6 +315,7 @@ public class GUIController : SingletonBehaviour<GUIController> {
         DisableAll();
         currentMenu.SetActive(true);
         AnimatePanel(currentMenu);
+        backAction = settingsBackAction;
     }
 
     public void EnterLevels() {
@@ -456,6 +460,7 @@ public class GUIController : SingletonBehaviour<GUIController> {
     void ShowUnlockLevel(int level)
     {
         levelsToUnlock.text = (level).ToString();
+        currentRewardType = RewardType.LEVEL;
         rewardValue = level - 1;
         panelUnlockLevel.SetActive(true);
         backAction = CloseUnlockLevel;
@@ -750,14 +755,17 @@ public class GUIController : SingletonBehaviour<GUIController> {
             SingletonBehaviour<GameManager>.instance.crashProtectionBought) ? "unlimited" : SingletonBehaviour<GameManager>.instance.crashProtectionsFromMode.ToString();
 
         panelGame.SetActive(false);
-        // 0 left offers a video panel, a positive count is used up at once, and -1 leads to
-        // neither branch.
+        // 0 left offers a video panel, a positive count is used up at once, and -1 (unlimited)
+        // resumes without spending one.
         if (SingletonBehaviour<GameManager>.instance.crashProtectionsFromMode == 0)
         {
             ShowVideoPanel(RewardType.PROTECTIONS);
         }else if(SingletonBehaviour<GameManager>.instance.crashProtectionsFromMode > 0)
         {
             UseContinue();
+        }else
+        {
+            SingletonBehaviour<GameManager>.instance.ResumeFromContinue();
         }
     }
 

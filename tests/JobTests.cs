@@ -288,6 +288,13 @@ public class JobTests
         Assert.Equal(("Game", 1f, 2), (Panels(), Time.timeScale, PlayerPrefs.GetInt("ProtectionFromModefun")));
         Play("crash", "crash", "crash", "click CloseVideoPanels");
         Assert.Equal(("SummaryFailed", true, false), (Panels(), game.gameEnded, game.win));
+
+        PlayerPrefs.SetInt("ProtectionFromModefun", -1);
+        StartLevel(1);
+        Play("crash");
+        Assert.Equal(("Game", 1f), (Panels(), Time.timeScale));
+        Play("click LoadMainMenu", "click EnterLevels", "click SelectLevel Level03");
+        Assert.Equal(GUIController.RewardType.LEVEL, SingletonBehaviour<GUIController>.instance.currentRewardType);
     }
 
     [Theory]
