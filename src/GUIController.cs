@@ -421,26 +421,26 @@ public class GUIController : SingletonBehaviour<GUIController> {
     /// </summary>
     public void NextLevel()
     {
-        int nexLevel = 1;
+        int nextLevel = 1;
 
         if (SingletonBehaviour<GameManager>.instance.currentLevel < SingletonBehaviour<GameManager>.instance.levels - 1)
         {
-            nexLevel = SingletonBehaviour<GameManager>.instance.currentLevel + 1;
+            nextLevel = SingletonBehaviour<GameManager>.instance.currentLevel + 1;
         }else
         {
-            nexLevel =  SingletonBehaviour<GameManager>.instance.currentLevel;
+            nextLevel =  SingletonBehaviour<GameManager>.instance.currentLevel;
         }
 
 
-        if (SingletonBehaviour<GameManager>.instance.levelsUnlocked[SingletonBehaviour<GameManager>.instance.selectedCar][nexLevel] == 1)
+        if (SingletonBehaviour<GameManager>.instance.levelsUnlocked[SingletonBehaviour<GameManager>.instance.selectedCar][nextLevel] == 1)
         {
-            SingletonBehaviour<GameManager>.instance.currentLevel = nexLevel;
+            SingletonBehaviour<GameManager>.instance.currentLevel = nextLevel;
             DisableAll();
             SingletonBehaviour<GameManager>.instance.StartGame();
         }
         else
         {
-            ShowUnlockLevel(nexLevel);
+            ShowUnlockLevel(nextLevel);
         }
     }
 

@@ -52,7 +52,7 @@ public class TutorialController : MonoBehaviour {
 	}
 
 	public void CloseCrateStart() {
-		this.tutorialCrateStart.SetActive (false);;
+		this.tutorialCrateStart.SetActive (false);
 	}
 
 	public void ShowParking() {

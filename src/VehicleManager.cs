@@ -73,12 +73,12 @@ public class VehicleManager : SingletonBehaviour<VehicleManager>
 
 		//PLANE SETUP
 		if (vehicleType == VehicleTypes.planes) {
-			PlaneLevelSetup plainSetup = SingletonBehaviour<GameManager>.instance.gameLevels [SingletonBehaviour<GameManager>.instance.currentLevel].GetComponent<PlaneLevelSetup> ();
-			if (plainSetup != null) {
+			PlaneLevelSetup planeSetup = SingletonBehaviour<GameManager>.instance.gameLevels [SingletonBehaviour<GameManager>.instance.currentLevel].GetComponent<PlaneLevelSetup> ();
+			if (planeSetup != null) {
 				PlaneControl plane = currentVehicle.GetComponent<PlaneControl>();
-				plane.fuelTime = plainSetup.fuelTime;
-				plane.SetStartThrotle(plainSetup.planeStarThrotle);
-				SingletonBehaviour<ParkingArea>.instance.parkingAreaType = plainSetup.parkingAreaType;
+				plane.fuelTime = planeSetup.fuelTime;
+				plane.SetStartThrotle(planeSetup.planeStarThrotle);
+				SingletonBehaviour<ParkingArea>.instance.parkingAreaType = planeSetup.parkingAreaType;
 			}
 			else {
 				Debug.LogWarning("Vehicle Manager: expected level setup :(");
@@ -130,18 +130,18 @@ public class VehicleManager : SingletonBehaviour<VehicleManager>
 
 		//CHOPPERS SETUP
 		if (vehicleType == VehicleTypes.choppers) {
-			ChopperCamera choopperCamera = go.GetComponent<ChopperCamera>();
+			ChopperCamera chopperCamera = go.GetComponent<ChopperCamera>();
 			
 			ChopperLevelSetup chopperLevelSetup = SingletonBehaviour<GameManager>.instance.gameLevels [SingletonBehaviour<GameManager>.instance.currentLevel].GetComponent<ChopperLevelSetup> ();
 			if (chopperLevelSetup != null) {
 				SingletonBehaviour<ParkingArea>.instance.parkingAreaType = chopperLevelSetup.parkingAreaType;
 			}
 			
-			if(choopperCamera != null) {
-				playerCamera.distance = choopperCamera.distance;
-				playerCamera.height = choopperCamera.height;
-				playerCamera.targetHeightRatio = choopperCamera.heightRatio;
-				playerCamera.topCameraOffset = choopperCamera.topCameraOffset;
+			if(chopperCamera != null) {
+				playerCamera.distance = chopperCamera.distance;
+				playerCamera.height = chopperCamera.height;
+				playerCamera.targetHeightRatio = chopperCamera.heightRatio;
+				playerCamera.topCameraOffset = chopperCamera.topCameraOffset;
 			}
 			else {
 				Debug.LogWarning("Missing chopper camera script, leaving default setup");
