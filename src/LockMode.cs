@@ -5,10 +5,6 @@ public class LockMode : MonoBehaviour
 {
 	public GameManager.GameModes mode;
 
-	public LockMode ()
-	{
-	}
-
 	void OnEnable()
 	{
 	}
