@@ -5,11 +5,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The jobs played through the example's scene. The game keeps one menu a process, so the scene is
+// Plays through the example's scene. The game keeps one menu a process, so the scene is
 // built once and each test brings it to a known state through the game's own calls.
-public class JobTests
+public class GameTests
 {
-    static JobTests()
+    static GameTests()
     {
         Program.Start("cars");
         // The first visit's steering panel belongs to the start test, which runs its own process.
